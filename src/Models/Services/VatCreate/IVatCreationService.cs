@@ -1,0 +1,7 @@
+namespace WeltaBex.Models.Services.VatCreate
+{
+    public interface IVatCreationService
+    {
+        void CreateVats();
+    }
+}

@@ -1,0 +1,170 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using WeltaBex.Models.Objects;
+using GalaSoft.MvvmLight;
+using Microsoft.Win32;
+using NLog;
+
+namespace WeltaBex.ViewModels
+{
+    /// <summary>
+    /// Keeps the settings list as one XML string in the current user's hive, under
+    /// SOFTWARE\WeltaBex, value "Values".
+    /// </summary>
+    public class RegistryViewModel : ViewModelBase
+    {
+        private readonly Logger _logger;
+        private readonly string _sbKeyChildNameDT = "Values";
+        private readonly string _subKey = "SOFTWARE\\WeltaBex";
+
+        public RegistryViewModel()
+        {
+            _logger = LogManager.GetLogger("RegistryViewModel");
+            _logger.Info("RegistryViewModel started");
+        }
+
+        /// <summary>
+        /// Returns null only when the subkey is missing. If the key exists but the value does not,
+        /// the read yields an empty string, and XmlSerializer throws on that.
+        /// </summary>
+        public List<RegistryCollectionItem> LoadRegValue()
+        {
+            if (SubKeyExists(_subKey))
+            {
+                var xmlObject = ReadSubkeyValue(_subKey, _sbKeyChildNameDT);
+                using (var sr = new StringReader(xmlObject))
+                {
+                    var xs = new System.Xml.Serialization.XmlSerializer(typeof(List<RegistryCollectionItem>));
+                    var result =
+                        (List<RegistryCollectionItem>)xs.Deserialize(sr);
+                    return result;
+                }
+            }
+
+            return null;
+        }
+
+        public bool WriteListToRegistry(List<RegistryCollectionItem> siteList)
+        {
+            try
+            {
+                var xmlObject = string.Empty;
+                using (var memoryStream = new MemoryStream())
+                {
+                    var xmlSerializer = new
+                        System.Xml.Serialization.XmlSerializer(siteList.GetType());
+
+                    xmlSerializer.Serialize(memoryStream, siteList);
+                    xmlObject = System.Text.Encoding.UTF8.GetString(memoryStream.ToArray());
+                    // The whole subkey tree is deleted before writing, so the stored list is
+                    // replaced and never merged. If the write that follows fails, nothing remains
+                    // stored.
+                    DeleteRegistryKey(_subKey);
+                    WriteStringToRegistry(xmlObject);
+                }
+            }
+            catch (Exception e)
+            {
+                _logger.Error(e);
+            }
+
+            return false;
+        }
+
+        private bool WriteStringToRegistry(string regKey)
+        {
+            try
+            {
+                // Blank XML is not written. Because the key was already deleted, the registry is
+                // left without the subkey.
+                if (!string.IsNullOrWhiteSpace(regKey))
+                {
+                    var writeKeyT = Registry.CurrentUser.CreateSubKey(_subKey);
+                    // Stored as ExpandString, so reading it back with GetValue expands any %NAME%
+                    // sequences found in the XML.
+                    writeKeyT.SetValue(_sbKeyChildNameDT, regKey, RegistryValueKind.ExpandString);
+                    writeKeyT.Close();
+                    _logger.Info("Values were successfully written to registry.");
+                    return true;
+                }
+
+                return false;
+            }
+            catch (Exception e)
+            {
+                _logger.Error(e);
+            }
+
+            return false;
+        }
+
+        private string ReadSubkeyValue(string sbKey, string sbKeyChildName)
+        {
+            try
+            {
+                var subKeyT = Registry.CurrentUser.OpenSubKey(sbKey);
+                if (subKeyT != null)
+                {
+                    var subKeyValue = subKeyT.GetValue(sbKeyChildName);
+
+                    if (subKeyValue != null)
+                    {
+                        return subKeyValue.ToString();
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                _logger.Error(e);
+            }
+
+            // An empty string covers a missing key, a missing value and a read error alike.
+            return string.Empty;
+        }
+
+        public bool DeleteRegistryKey(string subKey)
+        {
+            try
+            {
+                if (SubKeyExists(subKey))
+                {
+                    Registry.CurrentUser.DeleteSubKeyTree(subKey);
+                    return true;
+                }
+
+                _logger.Warn("Subkey does not exist!");
+                return false;
+            }
+            catch (Exception e)
+            {
+                _logger.Error(e);
+            }
+
+            return false;
+        }
+
+        /// <summary>
+        /// Any error while opening the key is logged and reported as "does not exist".
+        /// </summary>
+        public bool SubKeyExists(string Subkey)
+        {
+            try
+            {
+                var subKey = Registry.CurrentUser.OpenSubKey(Subkey);
+                if (subKey == null)
+                {
+                    return false;
+                }
+
+                return true;
+            }
+            catch (Exception e)
+            {
+                _logger.Error(e);
+            }
+
+            return false;
+        }
+    }
+}
