@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace WeltaBex
+{
+    public partial class App : Application
+    {
+    }
+}
