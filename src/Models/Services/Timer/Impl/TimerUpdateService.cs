@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using WeltaBex.Models.Helper;
+using WeltaBex.Models.Objects;
 using WeltaBex.Models.Services.SiteRetrieve;
 using WeltaBex.Models.Services.SiteRetrieve.Impl;
 using WeltaBex.Models.Services.UpdateSite;
@@ -41,8 +42,9 @@ namespace WeltaBex.Models.Services.Timer.Impl
                 return false;
             }
 
+            int OtherLevel(Site site) => site.VatLevel == 1 ? 2 : 1;
             var switched = _siteRetrieveService.ReadSites().Where(s => sites.Contains(s.Number)).ToList();
-            foreach (var level in switched.GroupBy(s => s.VatLevel == 1 ? 2 : 1))
+            foreach (var level in switched.GroupBy(OtherLevel))
             {
                 _updateSiteVatLevelService.UpdateSites(level.Select(s => s.Number).ToList(), level.Key);
             }
@@ -50,7 +52,7 @@ namespace WeltaBex.Models.Services.Timer.Impl
             var org = DbHelper.GetOrgObj();
             var message = $"<p>Organisation {org.Id}: {org.Street}, {org.ZipCode} {org.Town}</p>" +
                           "<p>Die Mehrwertsteuerstufe folgender Filialen wurde umgestellt:</p><ul>" +
-                          string.Concat(switched.Select(s => $"<li>{s.Number} {s.Name}: Stufe {s.VatLevel} auf {(s.VatLevel == 1 ? 2 : 1)}</li>")) +
+                          string.Concat(switched.Select(s => $"<li>{s.Number} {s.Name}: Stufe {s.VatLevel} auf {OtherLevel(s)}</li>")) +
                           "</ul>";
             await SendEmail.SendUpdateSuccesfull(email, "WeltaBex: Umstellung der Mehrwertsteuerstufe erfolgreich", message);
             return true;
