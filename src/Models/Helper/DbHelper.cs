@@ -77,6 +77,11 @@ namespace WeltaBex.Models.Helper
 
         public static string GetSyrotecConnectionString()
         {
+            if (Org == 0)
+            {
+                GetOrg();
+            }
+
             if (string.IsNullOrEmpty(SyrotecConnectionString))
             {
                 if (IsOld)
