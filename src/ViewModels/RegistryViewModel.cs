@@ -61,7 +61,7 @@ namespace WeltaBex.ViewModels
                     // replaced and never merged. If the write that follows fails, nothing remains
                     // stored.
                     DeleteRegistryKey(_subKey);
-                    WriteStringToRegistry(xmlObject);
+                    return WriteStringToRegistry(xmlObject);
                 }
             }
             catch (Exception e)
@@ -81,9 +81,9 @@ namespace WeltaBex.ViewModels
                 if (!string.IsNullOrWhiteSpace(regKey))
                 {
                     var writeKeyT = Registry.CurrentUser.CreateSubKey(_subKey);
-                    // Stored as ExpandString, so reading it back with GetValue expands any %NAME%
-                    // sequences found in the XML.
-                    writeKeyT.SetValue(_sbKeyChildNameDT, regKey, RegistryValueKind.ExpandString);
+                    // Stored as a plain String, so reading it back leaves any %NAME% text in the XML
+                    // as it is.
+                    writeKeyT.SetValue(_sbKeyChildNameDT, regKey, RegistryValueKind.String);
                     writeKeyT.Close();
                     _logger.Info("Values were successfully written to registry.");
                     return true;
@@ -107,6 +107,7 @@ namespace WeltaBex.ViewModels
                 if (subKeyT != null)
                 {
                     var subKeyValue = subKeyT.GetValue(sbKeyChildName);
+                    subKeyT.Close();
 
                     if (subKeyValue != null)
                     {
@@ -157,6 +158,7 @@ namespace WeltaBex.ViewModels
                     return false;
                 }
 
+                subKey.Close();
                 return true;
             }
             catch (Exception e)

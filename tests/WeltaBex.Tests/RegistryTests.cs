@@ -13,10 +13,10 @@ namespace WeltaBex.Tests
         {
             var registry = new RegistryViewModel();
             var moment = new DateTime(2026, 12, 31, 23, 30, 0);
-            registry.WriteListToRegistry(new List<RegistryCollectionItem>
+            Assert.True(registry.WriteListToRegistry(new List<RegistryCollectionItem>
             {
                 new RegistryCollectionItem {ListSite = new List<int> {3, 7}, TimerSelected = true, Email = "chef@example.org", Moment = moment}
-            });
+            }));
 
             var item = Assert.Single(registry.LoadRegValue());
             Assert.Equal(new List<int> {3, 7}, item.ListSite);
