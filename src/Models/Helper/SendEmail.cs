@@ -31,6 +31,7 @@ namespace WeltaBex.Models.Helper
                 using (var smtp = new SmtpClient(Host))
                 {
                     smtp.Port = Port;
+                    smtp.EnableSsl = true;
                     smtp.Credentials = new NetworkCredential(From, Password);
 
                     using (var mail = new MailMessage())
