@@ -142,6 +142,7 @@ namespace WeltaBex.Views
                 _registVM.WriteListToRegistry(regList);
             }
 
+            nIcon.Dispose();
             Application.Current.Shutdown();
         }
 
@@ -178,8 +179,8 @@ namespace WeltaBex.Views
         }
 
         /// <summary>
-        /// Runs on every close, so the Click handler and context menu are attached again each time
-        /// the window is hidden.
+        /// Runs on every close; the Click handler is detached first, so it stays attached once, and
+        /// the context menu is replaced each time the window is hidden.
         /// </summary>
         private void NotifyIcon()
         {
@@ -191,6 +192,7 @@ namespace WeltaBex.Views
 
             // The balloon shows for 5 * 1000 = 5000 ms.
             nIcon.ShowBalloonTip(5 * 1000, "WeltaBex", "WeltaBex wurde minimiert", ToolTipIcon.Info);
+            nIcon.Click -= NIcon_Click;
             nIcon.Click += NIcon_Click;
             var _contextMenu = new ContextMenu(new[]
             {
