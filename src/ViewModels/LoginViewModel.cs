@@ -20,7 +20,7 @@ namespace WeltaBex.ViewModels
     public class LoginViewModel : ViewModelBase, INotifyDataErrorInfo
     {
         private readonly Logger _logger;
-        private readonly ILoginService loginService;
+        private readonly ILoginService _loginService;
         private readonly ToastNotifier _toast = new ToastNotifier(ToastNotifications.Position.Corner.BottomRight, 10, 7);
 
         private readonly Dictionary<string, string> _validationErrors =
@@ -34,14 +34,14 @@ namespace WeltaBex.ViewModels
         private string _message;
         private string _password;
         private string _userName;
-        private bool _wrongUsernameOrPassword;
+        private bool _loginSucceeded;
 
 
         public LoginViewModel()
         {
             _logger = LogManager.GetLogger("LoginViewModel");
             _logger.Info("LoginViewModel started");
-            loginService = new LoginService();
+            _loginService = new LoginService();
             // The second argument is the result of the assignment, true, passed to RelayCommand's
             // bool parameter. No can-execute predicate is given, so the command is always enabled.
             OnCheckLogInCommand =
@@ -93,13 +93,13 @@ namespace WeltaBex.ViewModels
                 RaisePropertyChanged(nameof(LoginEnabler));
             }
         }
-        public bool WrongUsernameOrPassword
+        public bool LoginSucceeded
         {
-            get => _wrongUsernameOrPassword;
+            get => _loginSucceeded;
             set
             {
-                _wrongUsernameOrPassword = value;
-                RaisePropertyChanged(nameof(WrongUsernameOrPassword));
+                _loginSucceeded = value;
+                RaisePropertyChanged(nameof(LoginSucceeded));
             }
         }
 
@@ -158,10 +158,8 @@ namespace WeltaBex.ViewModels
                 // InvalidCastException, which the general handler reports as an unknown error.
                 var passwordBox = (System.Windows.Controls.PasswordBox) param;
                 Password = passwordBox.Password;
-                // The service result is stored unchanged. The error toast shows when it is false,
-                // so true means the credentials were accepted.
-                WrongUsernameOrPassword = loginService.Login(UserName, Password);
-                if (!WrongUsernameOrPassword)
+                LoginSucceeded = _loginService.Login(UserName, Password);
+                if (!LoginSucceeded)
                 {
                     _toast.Toast.ShowError(
                         "Der eingegebene Benutzername oder das Passwort stimmen nicht überein. Bitte probieren sie es noch einmal.");
@@ -184,17 +182,16 @@ namespace WeltaBex.ViewModels
         }
 
         /// <summary>
-        /// isMessageEmpty is true when Message has text. The error entry is added while Message is
-        /// empty and removed once it has text.
+        /// The error entry is added while Message is empty and removed once it has text.
         /// </summary>
         public void Validate()
         {
-            var isMessageEmpty = !string.IsNullOrEmpty(_message);
-            var doesMessageContainKey = _validationErrors.ContainsKey(nameof(Message));
+            var hasMessage = !string.IsNullOrEmpty(_message);
+            var hasMessageError = _validationErrors.ContainsKey(nameof(Message));
 
-            if (!isMessageEmpty && !doesMessageContainKey)
+            if (!hasMessage && !hasMessageError)
                 _validationErrors.Add(nameof(Message), "Der eingegebene Benutzername oder das Passwort stimmen nicht überein.");
-            else if (isMessageEmpty && doesMessageContainKey) _validationErrors.Remove(nameof(Message));
+            else if (hasMessage && hasMessageError) _validationErrors.Remove(nameof(Message));
 
             // ErrorsChanged is raised on every call, even when the dictionary did not change.
             if (ErrorsChanged != null) ErrorsChanged(this, new DataErrorsChangedEventArgs(nameof(Message)));

@@ -26,7 +26,7 @@ namespace WeltaBex.Views
             InitializeComponent();
             _loginVM = new ViewModels.ViewModelLocator().LogInVM;
             _mainVM = new ViewModels.ViewModelLocator().MainVM;
-            _loginVM.WrongUsernameOrPassword = false;
+            _loginVM.LoginSucceeded = false;
             _loginVM.IsSelectedToEnableLogin = false;
 
             _loginVM.LinkEnabler = false;
@@ -41,9 +41,7 @@ namespace WeltaBex.Views
         private void Login()
         {
             _loginVM.ExeCuteOnLogInCommand(PasswordBox);
-            // GotoNextPage runs only when WrongUsernameOrPassword is true after the command, so
-            // that flag is what lets the user through.
-            if (_loginVM.WrongUsernameOrPassword) GotoNextPage();
+            if (_loginVM.LoginSucceeded) GotoNextPage();
         }
 
         private void GotoNextPage()
