@@ -31,7 +31,7 @@ namespace WeltaBex.ViewModels
         private bool _canExecuteOn19To16Command;
         private bool _canExecuteOn5To7Command;
         private bool _canExecuteOn7To5Command;
-        private bool _canExecuteOnOn16To19Command;
+        private bool _canExecuteOn16To19Command;
         private bool _canExecuteOnUndefinedTaxStateCommand;
         /// <summary>
         /// Makes rate creation run only on the first successful call per instance. Later calls only
@@ -60,7 +60,7 @@ namespace WeltaBex.ViewModels
             On19To16Command =
                 new RelayCommand(ExeCuteOn19To16Command, () => _canExecuteOn19To16Command = true);
             On16To19Command =
-                new RelayCommand(ExeCuteOnOn16To19Command, () => _canExecuteOnOn16To19Command = true);
+                new RelayCommand(ExeCuteOn16To19Command, () => _canExecuteOn16To19Command = true);
             On7To5Command =
                 new RelayCommand(ExeCuteOn7To5Command, () => _canExecuteOn7To5Command = true);
             On5To7Command =
@@ -148,15 +148,15 @@ namespace WeltaBex.ViewModels
                 // The ids of the source rate. First() throws when no row has this factor; that is
                 // caught as an unknown error and nothing is updated. With duplicate factors, only
                 // the first id is used.
-                IEnumerable<int> first =
+                IEnumerable<int> sourceIds =
                     TaxList.Where(x => x.Factor == _tax05)
                         .Select(x => x.Id);
-                IEnumerable<int> second =
+                IEnumerable<int> targetIds =
                     TaxList.Where(x => x.Factor == _tax07)
                         .Select(x => x.Id);
                 // The target id goes first and the source id second, e.g. for 5% to 7% the 7% id
                 // is passed first.
-                _updateVatReferencesService.UpdateVats(second.First(), first.First()
+                _updateVatReferencesService.UpdateVats(targetIds.First(), sourceIds.First()
                 );
                 // Reloads the rates so the view shows the state after the update.
                 RetrieveData();
@@ -181,13 +181,13 @@ namespace WeltaBex.ViewModels
                 ExeCuteOnUndefinedTaxStateCommand();
                 RetrieveData();
                 // Source is 7%, target 5%. The same lookup rules apply as for 5% to 7%.
-                IEnumerable<int> first =
+                IEnumerable<int> sourceIds =
                     TaxList.Where(x => x.Factor == _tax07)
                         .Select(x => x.Id);
-                IEnumerable<int> second =
+                IEnumerable<int> targetIds =
                     TaxList.Where(x => x.Factor == _tax05)
                         .Select(x => x.Id);
-                _updateVatReferencesService.UpdateVats(second.First(), first.First()
+                _updateVatReferencesService.UpdateVats(targetIds.First(), sourceIds.First()
                 );
                 RetrieveData();
                 _toast.Toast.ShowSuccess("Konvertierung des Steuersatzes von 7% nach 5% erfolgreich!");
@@ -204,7 +204,7 @@ namespace WeltaBex.ViewModels
             }
         }
 
-        private void ExeCuteOnOn16To19Command()
+        private void ExeCuteOn16To19Command()
         {
             try
             {
@@ -212,13 +212,13 @@ namespace WeltaBex.ViewModels
                 RetrieveData();
                 // Source is 16%, target 19%. A missing factor makes First() throw before any
                 // update.
-                IEnumerable<int> first =
+                IEnumerable<int> sourceIds =
                     TaxList.Where(x => x.Factor == _tax16)
                         .Select(x => x.Id);
-                IEnumerable<int> second =
+                IEnumerable<int> targetIds =
                     TaxList.Where(x => x.Factor == _tax19)
                         .Select(x => x.Id);
-                _updateVatReferencesService.UpdateVats(second.First(), first.First()
+                _updateVatReferencesService.UpdateVats(targetIds.First(), sourceIds.First()
                 );
                 RetrieveData();
                 _toast.Toast.ShowSuccess("Konvertierung des Steuersatzes von 16% nach 19% erfolgreich!");
@@ -242,13 +242,13 @@ namespace WeltaBex.ViewModels
                 ExeCuteOnUndefinedTaxStateCommand();
                 RetrieveData();
                 // Source is 19%, target 16%. Only the first matching id of each rate is used.
-                IEnumerable<int> first =
+                IEnumerable<int> sourceIds =
                     TaxList.Where(x => x.Factor == _tax19)
                         .Select(x => x.Id);
-                IEnumerable<int> second =
+                IEnumerable<int> targetIds =
                     TaxList.Where(x => x.Factor == _tax16)
                         .Select(x => x.Id);
-                _updateVatReferencesService.UpdateVats(second.First(), first.First()
+                _updateVatReferencesService.UpdateVats(targetIds.First(), sourceIds.First()
                 );
                 RetrieveData();
                 _toast.Toast.ShowSuccess("Konvertierung des Steuersatzes von 19% nach 16% erfolgreich!");
