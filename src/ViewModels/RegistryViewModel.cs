@@ -15,7 +15,7 @@ namespace WeltaBex.ViewModels
     public class RegistryViewModel : ViewModelBase
     {
         private readonly Logger _logger;
-        private readonly string _sbKeyChildNameDT = "Values";
+        private readonly string _valueName = "Values";
         private readonly string _subKey = "SOFTWARE\\WeltaBex";
 
         public RegistryViewModel()
@@ -32,13 +32,11 @@ namespace WeltaBex.ViewModels
         {
             if (SubKeyExists(_subKey))
             {
-                var xmlObject = ReadSubkeyValue(_subKey, _sbKeyChildNameDT);
+                var xmlObject = ReadSubkeyValue(_subKey, _valueName);
                 using (var sr = new StringReader(xmlObject))
                 {
                     var xs = new System.Xml.Serialization.XmlSerializer(typeof(List<RegistryCollectionItem>));
-                    var result =
-                        (List<RegistryCollectionItem>)xs.Deserialize(sr);
-                    return result;
+                    return (List<RegistryCollectionItem>)xs.Deserialize(sr);
                 }
             }
 
@@ -49,14 +47,13 @@ namespace WeltaBex.ViewModels
         {
             try
             {
-                var xmlObject = string.Empty;
                 using (var memoryStream = new MemoryStream())
                 {
                     var xmlSerializer = new
                         System.Xml.Serialization.XmlSerializer(siteList.GetType());
 
                     xmlSerializer.Serialize(memoryStream, siteList);
-                    xmlObject = System.Text.Encoding.UTF8.GetString(memoryStream.ToArray());
+                    var xmlObject = System.Text.Encoding.UTF8.GetString(memoryStream.ToArray());
                     // The whole subkey tree is deleted before writing, so the stored list is
                     // replaced and never merged. If the write that follows fails, nothing remains
                     // stored.
@@ -72,19 +69,19 @@ namespace WeltaBex.ViewModels
             return false;
         }
 
-        private bool WriteStringToRegistry(string regKey)
+        private bool WriteStringToRegistry(string xmlObject)
         {
             try
             {
                 // Blank XML is not written. Because the key was already deleted, the registry is
                 // left without the subkey.
-                if (!string.IsNullOrWhiteSpace(regKey))
+                if (!string.IsNullOrWhiteSpace(xmlObject))
                 {
-                    var writeKeyT = Registry.CurrentUser.CreateSubKey(_subKey);
+                    var writeKey = Registry.CurrentUser.CreateSubKey(_subKey);
                     // Stored as a plain String, so reading it back leaves any %NAME% text in the XML
                     // as it is.
-                    writeKeyT.SetValue(_sbKeyChildNameDT, regKey, RegistryValueKind.String);
-                    writeKeyT.Close();
+                    writeKey.SetValue(_valueName, xmlObject, RegistryValueKind.String);
+                    writeKey.Close();
                     _logger.Info("Values were successfully written to registry.");
                     return true;
                 }
@@ -99,15 +96,15 @@ namespace WeltaBex.ViewModels
             return false;
         }
 
-        private string ReadSubkeyValue(string sbKey, string sbKeyChildName)
+        private string ReadSubkeyValue(string sbKey, string valueName)
         {
             try
             {
-                var subKeyT = Registry.CurrentUser.OpenSubKey(sbKey);
-                if (subKeyT != null)
+                var key = Registry.CurrentUser.OpenSubKey(sbKey);
+                if (key != null)
                 {
-                    var subKeyValue = subKeyT.GetValue(sbKeyChildName);
-                    subKeyT.Close();
+                    var subKeyValue = key.GetValue(valueName);
+                    key.Close();
 
                     if (subKeyValue != null)
                     {
@@ -148,17 +145,17 @@ namespace WeltaBex.ViewModels
         /// <summary>
         /// Any error while opening the key is logged and reported as "does not exist".
         /// </summary>
-        public bool SubKeyExists(string Subkey)
+        public bool SubKeyExists(string subKey)
         {
             try
             {
-                var subKey = Registry.CurrentUser.OpenSubKey(Subkey);
-                if (subKey == null)
+                var key = Registry.CurrentUser.OpenSubKey(subKey);
+                if (key == null)
                 {
                     return false;
                 }
 
-                subKey.Close();
+                key.Close();
                 return true;
             }
             catch (Exception e)
