@@ -123,20 +123,16 @@ namespace WeltaBex.Views
             if (_started)
             {
                 var regList = new System.Collections.Generic.List<RegistryCollectionItem>();
-                var sl = _siteVM.ActualListSites();
-                bool isTimerSelected = _timerVM.IsSelected;
-                string email = _timerVM.Email;
-                DateTime moment = _timerVM.Moment;
 
                 // One item is written holding only the numbers of selected sites, with the timer
                 // flag, e-mail and moment taken as they are now.
                 regList.Add(new RegistryCollectionItem()
                 {
-                    ListSite = sl.Where(s => s.IsSelected)
+                    ListSite = _siteVM.ActualListSites().Where(s => s.IsSelected)
                         .Select(x => x.Number).ToList(),
-                    TimerSelected = isTimerSelected,
-                    Email = email,
-                    Moment = moment
+                    TimerSelected = _timerVM.IsSelected,
+                    Email = _timerVM.Email,
+                    Moment = _timerVM.Moment
                 });
 
                 _registVM.WriteListToRegistry(regList);
@@ -154,18 +150,18 @@ namespace WeltaBex.Views
         {
             try
             {
-                var rvm = _registVM.LoadRegValue();
-                if (rvm != null && rvm.Count > 0)
+                var regList = _registVM.LoadRegValue();
+                if (regList != null && regList.Count > 0)
                 {
-                    var regListCollection = rvm.First();
+                    var regItem = regList.First();
                     // Distinct drops repeated site numbers, so [3, 3, 7] is restored as [3, 7].
-                    Site.selectedSites = regListCollection.ListSite.Distinct().ToList();
-                    _timerVM.Email = regListCollection.Email;
-                    _timerVM.Moment = regListCollection.Moment;
-                    _timerVM.IsSelected = regListCollection.TimerSelected;
+                    Site.selectedSites = regItem.ListSite.Distinct().ToList();
+                    _timerVM.Email = regItem.Email;
+                    _timerVM.Moment = regItem.Moment;
+                    _timerVM.IsSelected = regItem.TimerSelected;
                     // The timer starts only after e-mail, moment and flag are set, so it starts
                     // with the restored values.
-                    if (regListCollection.TimerSelected)
+                    if (regItem.TimerSelected)
                     {
                         _timerVM.StartTimer();
                     }
@@ -194,7 +190,7 @@ namespace WeltaBex.Views
             nIcon.ShowBalloonTip(5 * 1000, "WeltaBex", "WeltaBex wurde minimiert", ToolTipIcon.Info);
             nIcon.Click -= NIcon_Click;
             nIcon.Click += NIcon_Click;
-            var _contextMenu = new ContextMenu(new[]
+            nIcon.ContextMenu = new ContextMenu(new[]
             {
                 new MenuItem("Beenden",
                     delegate(object sender, EventArgs args)
@@ -202,7 +198,6 @@ namespace WeltaBex.Views
                         CloseShellView();
                     })
             });
-            nIcon.ContextMenu = _contextMenu;
             // The window is only minimized and removed from the taskbar; it keeps running in the
             // tray.
             _shellVM.ShowTaskbar = false;
@@ -229,18 +224,13 @@ namespace WeltaBex.Views
                 if (_started)
                 {
                     var regList = new System.Collections.Generic.List<RegistryCollectionItem>();
-                    var sl = _siteVM.ActualListSites();
-                    bool isTimerSelected = _timerVM.IsSelected;
-                    string email = _timerVM.Email;
-                    DateTime moment = _timerVM.Moment;
-
                     regList.Add(new RegistryCollectionItem()
                     {
-                        ListSite = sl.Where(s => s.IsSelected)
+                        ListSite = _siteVM.ActualListSites().Where(s => s.IsSelected)
                             .Select(x => x.Number).ToList(),
-                        TimerSelected = isTimerSelected,
-                        Email = email,
-                        Moment = moment
+                        TimerSelected = _timerVM.IsSelected,
+                        Email = _timerVM.Email,
+                        Moment = _timerVM.Moment
                     });
 
                     _registVM.WriteListToRegistry(regList);
