@@ -14,7 +14,7 @@ namespace WeltaBex.Models.Objects
 
         private decimal ConvertedFactor()
         {
-            return decimal.Parse(Factor.ToString()) / 1000000;
+            return Factor / 1000000m;
         }
 
         public decimal DecFactor => ConvertedFactor();
