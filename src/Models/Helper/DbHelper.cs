@@ -23,11 +23,11 @@ namespace WeltaBex.Models.Helper
             {
                 try
                 {
-                    Org = GetOrgId().Id * -1;
+                    Org = GetOrganization().Id * -1;
                 }
                 catch (MySqlException)
                 {
-                    Org = GetOldOrgId().Id * -1;
+                    Org = GetOldOrganization().Id * -1;
                     IsOld = true;
                 }
             }
@@ -41,11 +41,11 @@ namespace WeltaBex.Models.Helper
             {
                 try
                 {
-                    Org = GetOrgId().Id * -1;
+                    Org = GetOrganization().Id * -1;
                 }
                 catch (MySqlException)
                 {
-                    Org = GetOldOrgId().Id * -1;
+                    Org = GetOldOrganization().Id * -1;
                     IsOld = true;
                 }
             }
@@ -96,7 +96,7 @@ namespace WeltaBex.Models.Helper
             return SyrotecConnectionString;
         }
 
-        private static Organization GetOrgId()
+        private static Organization GetOrganization()
         {
             using (var connection = new MySqlConnection(AmaCrypt.Decrypt(ConfigurationManager.ConnectionStrings["syrotec"].ConnectionString)))
             {
@@ -106,7 +106,7 @@ namespace WeltaBex.Models.Helper
             }
         }
 
-        private static Organization GetOldOrgId()
+        private static Organization GetOldOrganization()
         {
             using (var connection = new MySqlConnection(AmaCrypt.Decrypt(ConfigurationManager.ConnectionStrings["syrotecOld"].ConnectionString)))
             {
