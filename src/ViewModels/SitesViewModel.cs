@@ -128,11 +128,11 @@ namespace WeltaBex.ViewModels
                 // Cleared in place so bindings keep the same collection instance. If reading then
                 // fails, the list stays empty.
                 SiteList.Clear();
-                var siteList1 = _sitesRetrieveService.ReadSites();
-                foreach (var site in siteList1.Where(x => _checkedNumbers.Contains(x.Number))) site.IsSelected = true;
+                var sites = _sitesRetrieveService.ReadSites();
+                foreach (var site in sites.Where(x => _checkedNumbers.Contains(x.Number))) site.IsSelected = true;
                 // Items are added one at a time, so the view gets one change notification per
                 // outlet.
-                foreach (var site in siteList1) SiteList.Add(site);
+                foreach (var site in sites) SiteList.Add(site);
             }
             catch (MySqlException e)
             {
